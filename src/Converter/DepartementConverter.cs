@@ -1,0 +1,52 @@
+using System;
+using System.Linq;
+using System.Windows.Data;
+using ComboxInDataForm.Web;
+using System.Windows.Controls;
+
+namespace ComboxInDataForm.Converter
+{
+    public class DepartementConverter : IValueConverter
+    {
+        /// <summary>
+        /// Must be set before Convert is called; Convert reads Data from it with no null check.
+        /// </summary>
+        DomainDataSource dataSource;
+
+        public DomainDataSource ItemsSource
+        {
+            get { return dataSource; }
+            set { dataSource = value; }
+        }
+
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // The bound value must be a boxed int; null or another type makes this cast throw.
+            int departmentId = (int)value;
+
+            // Every item in Data must be a Department, or Cast throws; no match gives null.
+            var bike = (from product in ItemsSource.Data.Cast<Department>()
+                        where product.DepartmentID == departmentId
+                        select product).FirstOrDefault();
+
+            return bike;
+        }
+
+
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            var selectedProduct = value as Department;
+
+            // A null or non-Department selection converts back to 0.
+            int productId = 0;
+
+            if (selectedProduct != null)
+            {
+                productId = selectedProduct.DepartmentID;
+            }
+
+            return productId;
+        }
+    }
+}
