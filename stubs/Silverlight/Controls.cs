@@ -1,0 +1,70 @@
+// Stands in for the browser plug-in runtime's elements and its control toolkit's DataForm.
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace System.Windows
+{
+    public class UIElement : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+        {
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+
+    public class FrameworkElement : UIElement
+    {
+        internal readonly Dictionary<string, object> names = new Dictionary<string, object>();
+        public string Name { get; set; }
+        public object DataContext { get; set; }
+        public FrameworkElement Parent { get; internal set; }
+        public Dictionary<object, object> Resources { get; } = new Dictionary<object, object>();
+        public event RoutedEventHandler Loaded;
+        public virtual IEnumerable<FrameworkElement> Visuals => Enumerable.Empty<FrameworkElement>();
+
+        public object FindName(string name) => names.GetValueOrDefault(name);
+
+        internal void RaiseLoaded()
+        {
+            Loaded?.Invoke(this, new RoutedEventArgs());
+            foreach (var c in Visuals.ToList()) c.RaiseLoaded();
+        }
+    }
+}
+
+namespace System.Windows.Controls
+{
+    public class UserControl : FrameworkElement
+    {
+        public UIElement Content { get; set; }
+        public override IEnumerable<FrameworkElement> Visuals => new[] { Content }.OfType<FrameworkElement>();
+    }
+
+    public class Panel : FrameworkElement
+    {
+        public List<UIElement> Children { get; } = new List<UIElement>();
+        public override IEnumerable<FrameworkElement> Visuals => Children.OfType<FrameworkElement>();
+    }
+
+    public class Grid : Panel { public string Background { get; set; } }
+
+    public class DataForm : FrameworkElement
+    {
+        object currentItem;
+        IEnumerable itemsSource;
+
+        public IEnumerable ItemsSource
+        {
+            get => itemsSource;
+            set { itemsSource = value; CurrentItem = value?.Cast<object>().FirstOrDefault(); }
+        }
+
+        public object CurrentItem { get => currentItem; set => Set(ref currentItem, value); }
+    }
+}
