@@ -25,8 +25,7 @@ namespace ComboxInDataForm
 
         void MainPage_Loaded(object sender, RoutedEventArgs e)
         {               
-         
-
+            client.Load(client.GetEmployeesQuery()).Completed += lo_Completed;
         }
         private void lo_Completed(object sender, EventArgs e)
         {
