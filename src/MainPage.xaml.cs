@@ -6,6 +6,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using ComboxInDataForm.Web;
 using System.ServiceModel.DomainServices.Client;
+using ComboxInDataForm.Converter;
 
 namespace ComboxInDataForm
 {
@@ -20,6 +21,7 @@ namespace ComboxInDataForm
         public MainPage()
         {
             InitializeComponent();
+            ((DepartementConverter)Resources["departementConverter"]).ItemsSource = departmentDomainDataSource;
             Loaded += new RoutedEventHandler(MainPage_Loaded);
         }
 

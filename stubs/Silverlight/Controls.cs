@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Data;
 
 namespace System.Windows
 {
@@ -28,6 +29,9 @@ namespace System.Windows
         public event RoutedEventHandler Loaded;
         public virtual IEnumerable<FrameworkElement> Visuals => Enumerable.Empty<FrameworkElement>();
 
+        public List<Binding> Bindings { get; } = new List<Binding>();
+        internal object InheritedDataContext => DataContext ?? Parent?.InheritedDataContext;
+
         public object FindName(string name) => names.GetValueOrDefault(name);
 
         internal void RaiseLoaded()
@@ -35,6 +39,13 @@ namespace System.Windows
             Loaded?.Invoke(this, new RoutedEventArgs());
             foreach (var c in Visuals.ToList()) c.RaiseLoaded();
         }
+    }
+
+    public class DataTemplate
+    {
+        readonly Func<object, FrameworkElement> load;
+        internal DataTemplate(Func<object, FrameworkElement> load) { this.load = load; }
+        internal FrameworkElement LoadContent(object dataContext) => load(dataContext);
     }
 }
 
@@ -53,6 +64,28 @@ namespace System.Windows.Controls
     }
 
     public class Grid : Panel { public string Background { get; set; } }
+    public class StackPanel : Panel { }
+
+    public class DataField : FrameworkElement
+    {
+        public string Label { get; set; }
+        public UIElement Content { get; set; }
+        public override IEnumerable<FrameworkElement> Visuals => new[] { Content }.OfType<FrameworkElement>();
+    }
+
+    public class TextBox : FrameworkElement
+    {
+        string text;
+        public string Text { get => text; set => Set(ref text, value); }
+    }
+
+    public class ComboBox : FrameworkElement
+    {
+        object selectedItem;
+        public IEnumerable ItemsSource { get; set; }
+        public string DisplayMemberPath { get; set; }
+        public object SelectedItem { get => selectedItem; set => Set(ref selectedItem, value); }
+    }
 
     public class DataForm : FrameworkElement
     {
@@ -65,6 +98,25 @@ namespace System.Windows.Controls
             set { itemsSource = value; CurrentItem = value?.Cast<object>().FirstOrDefault(); }
         }
 
-        public object CurrentItem { get => currentItem; set => Set(ref currentItem, value); }
+        public DataTemplate EditTemplate { get; set; }
+        public FrameworkElement Content { get; private set; }
+        public override IEnumerable<FrameworkElement> Visuals => new[] { Content }.OfType<FrameworkElement>();
+
+        public object CurrentItem
+        {
+            get => currentItem;
+            set
+            {
+                currentItem = value;
+                Content = value == null ? null : EditTemplate?.LoadContent(value);
+                if (Content != null) Content.Parent = this;
+            }
+        }
+
+        public int CurrentIndex
+        {
+            get => itemsSource.Cast<object>().ToList().IndexOf(currentItem);
+            set { var items = itemsSource.Cast<object>().ToList(); if (value >= 0 && value < items.Count) CurrentItem = items[value]; }
+        }
     }
 }

@@ -25,9 +25,19 @@ namespace System.Windows
             reader.bindings.ForEach(b => b());
         }
 
+        internal static FrameworkElement Load(object root, XElement e, object dataContext)
+        {
+            var reader = new XamlReader(root);
+            var content = (FrameworkElement)reader.Build(e);
+            content.DataContext = dataContext;
+            reader.bindings.ForEach(b => b());
+            return content;
+        }
+
         object Build(XElement e)
         {
             var n = e.Name;
+            if (n.LocalName == "DataTemplate") return new DataTemplate(item => Load(root, e.Elements().First(), item));
             var type = n.NamespaceName.StartsWith("clr-namespace:")
                 ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n.NamespaceName[14..].Split(';')[0] + "." + n.LocalName)).First(t => t != null)
                 : typeof(XamlReader).Assembly.GetType("System.Windows." + n.LocalName) ?? typeof(XamlReader).Assembly.GetType("System.Windows.Controls." + n.LocalName);
@@ -76,13 +86,19 @@ namespace System.Windows
                 return;
             }
             var m = text[1..^1].Split(' ', 2);
+            if (m[0] == "StaticResource")
+            {
+                p.SetValue(o, root is FrameworkElement f && f.Resources.TryGetValue(m[1], out var r) ? r : Application.Current.Resources[m[1]]);
+                return;
+            }
             var b = new Binding();
             foreach (var kv in m[1].Split(','))
             {
                 var s = kv.Split('=', 2);
                 Set(b, typeof(Binding).GetProperty(s[0].Trim()), s[1].Trim());
             }
-            bindings.Add(() => b.Attach((FrameworkElement)o, p, ((FrameworkElement)root).FindName(b.ElementName)));
+            var t = (FrameworkElement)o;
+            bindings.Add(() => b.Attach(t, p, b.ElementName != null ? ((FrameworkElement)root).FindName(b.ElementName) : t.InheritedDataContext));
         }
     }
 }
