@@ -11,6 +11,7 @@ namespace System.Windows
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
         public UIElement RootVisual { get; set; }
         public Dictionary<object, object> Resources { get; } = new Dictionary<object, object>();
+        public List<object> ApplicationLifetimeObjects { get; } = new List<object>();
         public SilverlightHost Host { get; } = new SilverlightHost();
 
         public Application() { Current = this; }

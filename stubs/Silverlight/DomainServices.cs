@@ -163,7 +163,9 @@ namespace System.ServiceModel.DomainServices.Client.ApplicationServices
 {
     public abstract class WebContextBase
     {
-        public static WebContextBase Current { get; private set; }
+        static WebContextBase current;
+        protected WebContextBase() { current = this; }
+        public static WebContextBase Current => current ?? throw new InvalidOperationException("No WebContext has been created.");
     }
 }
 
