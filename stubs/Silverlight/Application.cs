@@ -75,7 +75,7 @@ namespace System.Windows
         }
     }
 
-    public enum MessageBoxButton { OK, OKCancel }
+    public enum MessageBoxButton { OK }
 
     public static class MessageBox
     {

@@ -24,7 +24,7 @@ namespace System.Windows
         internal readonly Dictionary<string, object> names = new Dictionary<string, object>();
         public string Name { get; set; }
         public object DataContext { get; set; }
-        public FrameworkElement Parent { get; internal set; }
+        internal FrameworkElement Parent;
         public Dictionary<object, object> Resources { get; } = new Dictionary<object, object>();
         public event RoutedEventHandler Loaded;
         public virtual IEnumerable<FrameworkElement> Visuals => Enumerable.Empty<FrameworkElement>();

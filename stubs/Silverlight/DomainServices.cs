@@ -56,8 +56,7 @@ namespace System.ServiceModel.DomainServices.Client
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    [Flags]
-    public enum EntitySetOperations { None = 0, Add = 1, Edit = 2, Remove = 4, All = 7 }
+    public enum EntitySetOperations { All }
 
     public abstract class EntityContainer
     {
