@@ -30,7 +30,7 @@ namespace ComboxInDataForm.Web
         /// <summary>
         /// Gets or sets the 'Department' value.
         /// </summary>
-        [Association("Department_Employee", "EmployeeID", "DepartmentID", IsForeignKey=true)]
+        [Association("Department_Employee", "DepartmentID", "DepartmentID", IsForeignKey=true)]
         [XmlIgnore()]
         public Department Department
         {
@@ -60,14 +60,13 @@ namespace ComboxInDataForm.Web
                     }
                     if ((value != null))
                     {
-                        // The association copies the department key into EmployeeID, the primary
-                        // key, not DepartmentID; assigning department 4 sets EmployeeID to 4.
-                        this.EmployeeID = value.DepartmentID;
+                        // The association copies the department key into the DepartmentID foreign key.
+                        this.DepartmentID = value.DepartmentID;
                     }
                     else
                     {
-                        // Clearing the department resets EmployeeID to 0.
-                        this.EmployeeID = 0;
+                        // Clearing the department resets DepartmentID to 0.
+                        this.DepartmentID = 0;
                     }
                     this._department.Entity = value;
                     if ((value != null))
@@ -162,9 +161,8 @@ namespace ComboxInDataForm.Web
         /// <returns>Returns true if the specified Department object should be cached, otherwise false.</returns>
         private bool FilterDepartment(Department entity)
         {
-            // The association matches department keys against this EmployeeID, not DepartmentID,
-            // so only a department whose DepartmentID equals EmployeeID is picked.
-            return (entity.DepartmentID == this.EmployeeID);
+            // The association matches department keys against this DepartmentID.
+            return (entity.DepartmentID == this.DepartmentID);
         }
         
         /// <summary>
@@ -173,8 +171,7 @@ namespace ComboxInDataForm.Web
         /// <returns>Returns an object that uniquely identifies the current instance.</returns>
         public override object GetIdentity()
         {
-            // Identity comes from EmployeeID, so changing it through the Department setter changes
-            // which entity this counts as.
+            // Identity comes from EmployeeID, the primary key.
             return this._employeeID;
         }
     }
