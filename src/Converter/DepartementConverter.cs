@@ -25,28 +25,26 @@ namespace ComboxInDataForm.Converter
             int departmentId = (int)value;
 
             // Every item in Data must be a Department, or Cast throws; no match gives null.
-            var bike = (from product in ItemsSource.Data.Cast<Department>()
-                        where product.DepartmentID == departmentId
-                        select product).FirstOrDefault();
-
-            return bike;
+            return (from department in ItemsSource.Data.Cast<Department>()
+                    where department.DepartmentID == departmentId
+                    select department).FirstOrDefault();
         }
 
 
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var selectedProduct = value as Department;
+            var selectedDepartment = value as Department;
 
             // A null or non-Department selection converts back to 0.
-            int productId = 0;
+            int departmentId = 0;
 
-            if (selectedProduct != null)
+            if (selectedDepartment != null)
             {
-                productId = selectedProduct.DepartmentID;
+                departmentId = selectedDepartment.DepartmentID;
             }
 
-            return productId;
+            return departmentId;
         }
     }
 }
